@@ -98,7 +98,7 @@ namespace PSTViewer.Tests
                             LoadingProgress dialog = Viewer.Field(v.PST, "progressView") as LoadingProgress;
                             if (dialog != null && dialog.IsHandleCreated)
                             {
-                                dialog.Invoke((Action)(() => ((Button)Viewer.Field(dialog, "cancelButton")).PerformClick()));
+                                dialog.Invoke((Action)(() => Viewer.Call(Viewer.Field(dialog, "cancelButton"), "OnClick", EventArgs.Empty)));
                                 return;
                             }
                         }

@@ -52,7 +52,7 @@ namespace PSTViewer.Tests
         /// <summary>Clicks a button of the navigation pane.</summary>
         public void Navigate(string caption)
         {
-            Find(Get<Control>("outlookNavigatePane"), caption).PerformClick();
+            Call(Find(Get<Control>("outlookNavigatePane"), caption), "OnClick", EventArgs.Empty);
             Pump();
         }
 

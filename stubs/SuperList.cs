@@ -203,7 +203,7 @@ namespace BinaryComponents.SuperList
                     view.Groups.Add(name, name);
                 }
             }
-            foreach (object row in rows)
+            view.Items.AddRange(rows.Select(row =>
             {
                 ListViewItem item = new ListViewItem(Columns.Select(c => c.Text(row)).ToArray());
                 item.Tag = row;
@@ -211,8 +211,8 @@ namespace BinaryComponents.SuperList
                 {
                     item.Group = view.Groups[Convert.ToString(group.GroupItemAccessor(row))];
                 }
-                view.Items.Add(item);
-            }
+                return item;
+            }).ToArray());
         }
 
         void view_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)

@@ -25,7 +25,7 @@ namespace PSTViewer.Tests
                     Assert.Contains(v.Form.Controls.Cast<Control>(), c => c is StatusStrip);
                     Assert.True(v.Get<Control>("mailPane").Visible);
                     Assert.False(v.Get<Control>("calendarView").Visible);
-                    Assert.Same(v.MailTree, Viewer.Field(v.Get<object>("nvbMail"), "<RelatedControl>k__BackingField"));
+                    Assert.Same(v.MailTree, v.Get<MT.WindowsUI.NavigationPane.NavigateBarButton>("nvbMail").RelatedControl);
                 }
             });
         }

@@ -87,7 +87,8 @@ namespace PSTViewer
         {
             if (allDone)
             {
-                timer.Stop();
+                // Mono ignores Close while a message box of another thread disables this form, so
+                // the timer keeps trying until the form is gone.
                 Close();
                 return;
             }

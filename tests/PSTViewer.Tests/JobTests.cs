@@ -74,6 +74,7 @@ namespace PSTViewer.Tests
                     closer.Stop();
 
                     Assert.Equal("Fail to Load " + notArchive, shown);
+                    Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is LoadingProgress);
                     Assert.Contains("Fail to open " + notArchive, File.ReadAllText("pst.log"));
                     Assert.Equal("Sample Archive", v.MailTree.Nodes[0].Text);
                     Assert.Null(Viewer.Field(v.PST, "progressView"));

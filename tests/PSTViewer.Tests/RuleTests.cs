@@ -66,25 +66,19 @@ namespace PSTViewer.Tests
         [Fact]
         public void HomeAddress_JoinsItsPartsAndAnEmptyOneStaysBlank()
         {
-            Viewer.Run(() =>
-            {
-                ContactAddress full = new ContactAddress { street = "12 Example Street", city = "Springfield", state = "IL", country = "USA", postalCode = "62701" };
-                Assert.Equal("62701\n12 Example Street,Springfield,IL,USA",
-                    new ContactMsg("Sample", "Bob", "", "", "", "", "", "", full).GetHomeAddress());
-                Assert.Equal("\n,,,", new ContactMsg("Minimal", "Dave", "", "", "", "", "", "", new ContactAddress()).GetHomeAddress());
-            });
+            ContactAddress full = new ContactAddress { street = "12 Example Street", city = "Springfield", state = "IL", country = "USA", postalCode = "62701" };
+            Assert.Equal("62701\n12 Example Street,Springfield,IL,USA",
+                new ContactMsg("Sample", "Bob", "", "", "", "", "", "", full).GetHomeAddress());
+            Assert.Equal("\n,,,", new ContactMsg("Minimal", "Dave", "", "", "", "", "", "", new ContactAddress()).GetHomeAddress());
         }
 
         [Fact]
         public void MailMsg_NoAttachmentShowsAsOneSpaceAndABadIdAsZero()
         {
-            Viewer.Run(() =>
-            {
-                Assert.Equal(" ", new MailMsg("7", "", "", "", "", "0").attachment);
-                Assert.Equal("2", new MailMsg("7", "", "", "", "", "2").attachment);
-                Assert.Equal(7UL, new MailMsg("7", "", "", "", "", "0").nid);
-                Assert.Equal(0UL, new MailMsg("x", "", "", "", "", "0").nid);
-            });
+            Assert.Equal(" ", new MailMsg("7", "", "", "", "", "0").attachment);
+            Assert.Equal("2", new MailMsg("7", "", "", "", "", "2").attachment);
+            Assert.Equal(7UL, new MailMsg("7", "", "", "", "", "0").nid);
+            Assert.Equal(0UL, new MailMsg("x", "", "", "", "", "0").nid);
         }
 
         [Fact]

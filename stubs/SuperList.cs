@@ -183,13 +183,15 @@ namespace BinaryComponents.SuperList
                     ? rows.OrderBy(sort.Text, StringComparer.CurrentCulture)
                     : rows.OrderByDescending(sort.Text, StringComparer.CurrentCulture);
             }
+            List<object> sorted = rows.ToList();
+            string[] groupNames = group == null ? null : sorted.Select(r => Convert.ToString(group.GroupItemAccessor(r))).ToArray();
 
             view.Items.Clear();
             view.Groups.Clear();
             FocusedItem = null;
             if (group != null)
             {
-                IEnumerable<string> names = rows.Select(r => Convert.ToString(group.GroupItemAccessor(r))).Distinct();
+                IEnumerable<string> names = groupNames.Distinct();
                 if (group.GroupSortOrder == SortOrder.Ascending)
                 {
                     names = names.OrderBy(n => n, StringComparer.CurrentCulture);
@@ -203,13 +205,13 @@ namespace BinaryComponents.SuperList
                     view.Groups.Add(name, name);
                 }
             }
-            view.Items.AddRange(rows.Select(row =>
+            view.Items.AddRange(sorted.Select((row, i) =>
             {
                 ListViewItem item = new ListViewItem(Columns.Select(c => c.Text(row)).ToArray());
                 item.Tag = row;
                 if (group != null)
                 {
-                    item.Group = view.Groups[Convert.ToString(group.GroupItemAccessor(row))];
+                    item.Group = view.Groups[groupNames[i]];
                 }
                 return item;
             }).ToArray());

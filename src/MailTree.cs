@@ -16,11 +16,13 @@ namespace PSTViewer
         }
 
         /// <summary>
-        /// Replaces the tree with the archive's folder tree; null empties it.
+        /// Replaces the tree with the archive's folder tree, and empties the message list; null
+        /// empties both.
         /// </summary>
         public void SetMailBox(TreeNode root)
         {
             Nodes.Clear();
+            msgListControl.Items.Clear();
             if (root != null)
             {
                 // Expanded before it is shown: Mono scrolls a shown tree to expand it, and that waits

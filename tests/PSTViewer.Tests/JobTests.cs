@@ -92,6 +92,8 @@ namespace PSTViewer.Tests
                     .First(File.Exists);
                 using (Viewer v = new Viewer(Viewer.Sample))
                 {
+                    v.MailTree.SelectedNode = v.MailTree.Nodes[0].Nodes[0];
+                    Assert.NotEmpty(v.Rows("msgListControl").Items);
                     Thread canceller = new Thread(() =>
                     {
                         for (int i = 0; i < 3000; i++, Thread.Sleep(10))
@@ -109,6 +111,7 @@ namespace PSTViewer.Tests
                     canceller.Join();
 
                     Assert.Empty(v.MailTree.Nodes);
+                    Assert.Empty(v.Rows("msgListControl").Items);
                     Assert.Empty(((ListView)Viewer.Field(v.PST, "contactListView")).Items);
                     Assert.Empty(((ListView)Viewer.Field(v.PST, "taskListView")).Items);
                     Assert.Empty((System.Collections.ICollection)Viewer.Field(v.PST, "appointments"));

@@ -87,8 +87,8 @@ namespace PSTViewer
         {
             if (allDone)
             {
-                // Mono ignores Close while a message box of another thread disables this form, so
-                // the timer keeps trying until the form is gone.
+                // The timer keeps running: Mono ignores Close while a modal dialog of another thread
+                // disables this form.
                 Close();
                 return;
             }

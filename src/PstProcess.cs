@@ -150,8 +150,14 @@ namespace PSTViewer
             }
             catch (Exception ex)
             {
-                // The dialog must be closed on failure too, or its thread would keep showing it.
+                // The dialog must be closed on failure too, or its thread would keep showing it. Its
+                // thread ends before the message box opens, as Mono's UI threads share unguarded
+                // state; this thread's messages are handled meanwhile, as that thread waits on them.
                 progressView.AllDone();
+                while (!thPV.Join(10))
+                {
+                    Application.DoEvents();
+                }
                 progressView = null;
                 File.AppendAllText("pst.log", "Fail to open " + pst_fn + " : " + ex.ToString() + "\r\n", Encoding.ASCII);
 
@@ -178,6 +184,10 @@ namespace PSTViewer
             //build calendar
             PlaceCalendarItems();
             progressView.AllDone();
+            while (!thPV.Join(10))
+            {
+                Application.DoEvents();
+            }
             // A cancel stops AddNode early; whatever was loaded before the cancel is discarded so
             // no partial archive is shown.
             if (progressView.IsAbort())

@@ -36,11 +36,6 @@ namespace PSTViewer.Tests
         public void Open(string archive)
         {
             PST.GetType().GetMethod("Open").Invoke(PST, new object[] { archive });
-            // The progress dialog closes on its own thread; wait for it as a user would.
-            for (int i = 0; i < 500 && Application.OpenForms.Cast<Form>().Any(f => f is LoadingProgress); i++)
-            {
-                Thread.Sleep(10);
-            }
             Pump();
         }
 

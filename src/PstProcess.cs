@@ -150,14 +150,8 @@ namespace PSTViewer
             }
             catch (Exception ex)
             {
-                // The dialog must be closed on failure too, or its thread would keep showing it. Its
-                // thread ends before the message box opens, as Mono's UI threads share unguarded
-                // state; this thread's messages are handled meanwhile, as that thread waits on them.
-                progressView.AllDone();
-                while (!thPV.Join(10))
-                {
-                    Application.DoEvents();
-                }
+                // The dialog must be closed on failure too, or its thread would keep showing it.
+                CloseProgressView(thPV);
                 progressView = null;
                 File.AppendAllText("pst.log", "Fail to open " + pst_fn + " : " + ex.ToString() + "\r\n", Encoding.ASCII);
 
@@ -183,11 +177,7 @@ namespace PSTViewer
 
             //build calendar
             PlaceCalendarItems();
-            progressView.AllDone();
-            while (!thPV.Join(10))
-            {
-                Application.DoEvents();
-            }
+            CloseProgressView(thPV);
             // A cancel stops AddNode early; whatever was loaded before the cancel is discarded so
             // no partial archive is shown.
             if (progressView.IsAbort())
@@ -195,6 +185,20 @@ namespace PSTViewer
                 CleanAllViews();
             }
             progressView = null;
+        }
+
+        /// <summary>
+        /// Closes the progress dialog and handles this thread's messages until the dialog's thread has
+        /// ended: Mono's UI threads share unguarded state, so no dialog may open beside it, and that
+        /// thread waits on this one while it re-enables this thread's forms.
+        /// </summary>
+        void CloseProgressView(Thread thPV)
+        {
+            progressView.AllDone();
+            while (!thPV.Join(10))
+            {
+                Application.DoEvents();
+            }
         }
 
         void ProgressBarWorker()

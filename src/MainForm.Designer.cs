@@ -463,7 +463,7 @@ namespace PSTViewer
 			contactListControl.Columns.GroupedItems.Add(colFamilyName);
 
 			contactListControl.SelectedItems.DataChanged +=
-				MsgListSelectedItems_DataChanged;
+				ContactListSelectedItems_DataChanged;
 
 			contactListControl.Visible = false;
 			contactListControl.Dock = DockStyle.Fill;
@@ -495,15 +495,15 @@ namespace PSTViewer
 				else
 				{
 					message = "\tSelection group item:";
-					int colIndex = msgListControl.Columns.GroupedItems.IndexOf(
+					int colIndex = contactListControl.Columns.GroupedItems.IndexOf(
 						item.ColumnGroup);
 
-					for (i = 0; i < msgListControl.Columns.GroupedItems.Count; i++)
+					for (i = 0; i < contactListControl.Columns.GroupedItems.Count; i++)
 					{
 						if (i > 0)
 							message += "->";
 
-						message += msgListControl.Columns.GroupedItems[i].
+						message += contactListControl.Columns.GroupedItems[i].
 							GroupItemAccessor(((object[])item.Items)[0]);
 					}
 				}
@@ -778,6 +778,8 @@ namespace PSTViewer
 				mailViewSendTo.Text = "To: " + msg.receiverName;
 				mailTextView.Text = PST.GetBody(msg.nid);
 			}
+			subjectViewFont.Dispose();
+			messageFont.Dispose();
 		}
 
 		private void monthView_SelectionChanged(object sender, EventArgs e)
@@ -845,6 +847,7 @@ namespace PSTViewer
 				PST.Open(ofd.FileName);
 				ResetMailTextView();
 			}
+			ofd.Dispose();
 		}
 
 		private void exitToolStripButton_Click(object sender, EventArgs e)

@@ -280,10 +280,10 @@ namespace PSTViewer
                     }
                 }
 
-                // The id is the low byte plus the next byte times 0xff; for example "0x22 0x80"
-                // gives 0x22 + 0x80 * 0xff = 32674.
+                // The id is the low byte plus the next byte times 0x100; for example "0x22 0x80"
+                // gives 0x22 + 0x80 * 0x100 = 32802.
                 return UInt32.Parse(entry[entry_header.Length].Substring(2), NumberStyles.HexNumber)
-                    + (UInt32.Parse(entry[entry_header.Length + 1].Substring(2), NumberStyles.HexNumber) * 0xff);
+                    + (UInt32.Parse(entry[entry_header.Length + 1].Substring(2), NumberStyles.HexNumber) * 0x100);
             }
             catch (Exception) { }
             return 0;
@@ -535,7 +535,7 @@ namespace PSTViewer
                     }
                     CalendarItem item = new CalendarItem(calendarView, date, end_date, subject);
                     // GetLidProperty returns "" rather than null when the property is absent.
-                    if (FL_RECCUR != null)
+                    if (FL_RECCUR != "")
                     {
                         item.ApplyColor(Color.Red);
                     }
@@ -660,14 +660,17 @@ namespace PSTViewer
                         attached = "0";
                     }
 
-                    // dateData is declared outside the loop, so an unparsable date keeps the
-                    // previous message's date rather than null.
+                    // An unparsable date gives null, as it does for the first message, not the
+                    // previous message's date.
                     try
                     {
                         //PidTagMessageDeliveryTime
                         dateData = new System.DateTime(1970, 1, 1).AddSeconds(UInt64.Parse(date));
                     }
-                    catch (Exception) { }
+                    catch (Exception)
+                    {
+                        dateData = null;
+                    }
 
                     mailArray[indx++] = new MailMsg(nid_, senderName, senderEMail, subject, reciptName, attached, dateData);
                     if (!progressView.NextMessage() )

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms.Calendar;
+using System.Xml.Linq;
 using Xunit;
 
 namespace PSTViewer.Tests
@@ -59,6 +62,22 @@ namespace PSTViewer.Tests
                     CalendarItem meeting = items.Single(i => i.Text.StartsWith("Team planning meeting"));
                     Assert.Equal(new DateTime(2026, 12, 2, 14, 0, 0), meeting.StartDate);
                     Assert.Equal(new DateTime(2026, 12, 2, 15, 0, 0), meeting.EndDate);
+                    Assert.NotEqual(Color.Red, meeting.BackgroundColor);
+                }
+            });
+        }
+
+        [Fact]
+        public void EntryId_IsTheTwoBytesAfterTheHeaderLowByteFirst()
+        {
+            Viewer.Run(() =>
+            {
+                using (Viewer v = new Viewer())
+                {
+                    string header = string.Join(" ", ((byte[])Viewer.Field(v.PST, "entry_header")).Select(b => "0x" + b.ToString("X2")));
+                    v.PST.GetType().GetField("doc", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(v.PST,
+                        XDocument.Parse("<PST><ENTRY><CONTACT>" + header + " 0x22 0x80 0x00 0x00</CONTACT></ENTRY></PST>"));
+                    Assert.Equal(0x8022u, (uint)Viewer.Call(v.PST, "GetEntryID", "CONTACT"));
                 }
             });
         }

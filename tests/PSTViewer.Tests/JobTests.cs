@@ -229,7 +229,7 @@ namespace PSTViewer.Tests
 
                     // Drag in the month view from 1 to 31 December 2026.
                     Control monthView = v.Get<Control>("monthView");
-                    monthView.GetType().GetField("month", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    monthView.GetType().GetField("month", Viewer.Any)
                         .SetValue(monthView, new DateTime(2026, 12, 1));
                     Func<int, Point> day = d => Point.Round(((RectangleF)Viewer.Call(monthView, "DayBounds", new DateTime(2026, 12, d))).Location + new SizeF(3, 3));
                     Viewer.Call(monthView, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, day(1).X, day(1).Y, 0));

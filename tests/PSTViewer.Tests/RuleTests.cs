@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms.Calendar;
 using System.Xml.Linq;
 using Xunit;
@@ -75,7 +74,7 @@ namespace PSTViewer.Tests
                 using (Viewer v = new Viewer())
                 {
                     string header = string.Join(" ", ((byte[])Viewer.Field(v.PST, "entry_header")).Select(b => "0x" + b.ToString("X2")));
-                    v.PST.GetType().GetField("doc", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(v.PST,
+                    v.PST.GetType().GetField("doc", Viewer.Any).SetValue(v.PST,
                         XDocument.Parse("<PST><ENTRY><CONTACT>" + header + " 0x22 0x80 0x00 0x00</CONTACT></ENTRY></PST>"));
                     Assert.Equal(0x8022u, (uint)Viewer.Call(v.PST, "GetEntryID", "CONTACT"));
                 }

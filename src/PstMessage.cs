@@ -8,7 +8,7 @@ namespace PSTViewer
     public class PstMessage : IComparable
     {
         //
-        // typen of messages supported
+        // types of messages supported
         //
         public enum MESSAGETYPE
         {

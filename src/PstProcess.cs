@@ -112,7 +112,7 @@ namespace PSTViewer
             StringBuilder str = new StringBuilder();
             str.Append(pst_fn);
 
-            IntPtr pJson = new IntPtr();
+            IntPtr pXml = new IntPtr();
 
             // Only one archive handle is kept; opening a new file closes the previous one first.
             if (hPST != 0)
@@ -133,14 +133,14 @@ namespace PSTViewer
                 hPST = open_pst(str);
                 if (hPST != 0)
                 {
-                    get_pst_folders(hPST, ref pJson);
+                    get_pst_folders(hPST, ref pXml);
                 }
                 else
                 {
                     throw new Exception("fail to get pst handle.");
                 }
 
-                string s = Marshal.PtrToStringAuto(pJson);
+                string s = Marshal.PtrToStringAuto(pXml);
                 if (s == null || s == "")
                 {
                     throw new Exception((s == null) ? "folder string is null" : "folder string is empty");
@@ -306,7 +306,7 @@ namespace PSTViewer
         /// An id that matched a header-based entry id takes priority; the first matching type wins,
         /// and an unset id of 0 can match a folder whose id is 0.
         /// </summary>
-        bool ProcessSpecialFoldrbyEntryID(string entryID, TreeNode tree)
+        bool ProcessSpecialFolderByEntryID(string entryID, TreeNode tree)
         {
 
             uint fid = uint.Parse(entryID);
@@ -326,7 +326,7 @@ namespace PSTViewer
         /// Used only when the entry id did not match; the first folder found with a given container
         /// class is kept, later ones are ignored.
         /// </summary>
-        void SpecialFoldrbyContainerClass(XElement containerClass, TreeNode tree)
+        void SpecialFolderByContainerClass(XElement containerClass, TreeNode tree)
         {
             if (containerClass != null)
             {
@@ -358,11 +358,11 @@ namespace PSTViewer
 
         void ProcessSpecialFolder(XElement folder, TreeNode tree)
         {
-            if (ProcessSpecialFoldrbyEntryID(folder.Attribute("id").Value, tree))
+            if (ProcessSpecialFolderByEntryID(folder.Attribute("id").Value, tree))
             {
                 return;
             }
-            SpecialFoldrbyContainerClass(folder.Element("CONTAINERCLASS"), tree);
+            SpecialFolderByContainerClass(folder.Element("CONTAINERCLASS"), tree);
         }
 
         public void PlaceCalendarItems()
@@ -452,7 +452,7 @@ namespace PSTViewer
                 try
                 {
                     XElement detail = element.Element("APPOINTMENTDETAIL");
-                    string tally = GetLidProperty(detail, "0x820d");
+                    string s_date = GetLidProperty(detail, "0x820d");
                     string e_date = GetLidProperty(detail, "0x820e");
                     string start_time = GetLidProperty(detail, "0x8235");
                     string end_time = GetLidProperty(detail, "0x8236");
@@ -466,7 +466,7 @@ namespace PSTViewer
 
                     // A non-empty first date is preferred over the start time; a message with
                     // neither is skipped.
-                    if (tally == "")
+                    if (s_date == "")
                     {
                         if (start_time == "")
                         {
@@ -476,7 +476,7 @@ namespace PSTViewer
                     }
                     else
                     {
-                        date = Timet2DateTime(tally);
+                        date = Timet2DateTime(s_date);
                     }
 
                     // All-day items span from midnight to 23:59:59 of the start date, whatever end
@@ -564,7 +564,7 @@ namespace PSTViewer
             // unused, and it is trimmed below.
             ContactMsg[] cms = new ContactMsg[msgCList.Count()];
             int indx = 0;
-            string family, given, cmpany, title, phone, fax, hmphone, mobile;
+            string family, given, company, title, phone, fax, hmphone, mobile;
             ContactAddress cadrs;
 
             foreach (XElement contact in msgCList)
@@ -574,7 +574,7 @@ namespace PSTViewer
                     XElement detail = contact.Element("CONTACTDETAIL");
                     family = GetElement(detail, "NAME", "FAMILY");
                     given = GetElement(detail, "NAME", "GIVEN");
-                    cmpany = GetElement(detail, "WORK", "COMPANY");
+                    company = GetElement(detail, "WORK", "COMPANY");
                     title = GetElement(detail, "NAME", "TITLE");
                     phone = GetElement(detail, "WORK", "PHONE");
                     fax = GetElement(detail, "WORK", "FAX");
@@ -590,7 +590,7 @@ namespace PSTViewer
 
                     // indx only advances after a contact is fully read, so failed entries leave no
                     // gaps in the filled part.
-                    cms[indx++] = new ContactMsg(family, given, cmpany, title, phone, fax, hmphone, mobile, cadrs);
+                    cms[indx++] = new ContactMsg(family, given, company, title, phone, fax, hmphone, mobile, cadrs);
 
                     if (!progressView.NextMessage())
                     {
@@ -633,7 +633,7 @@ namespace PSTViewer
             // Same sizing and trimming scheme as AddContact.
             MailMsg[] mailArray = new MailMsg[msgList.Count()];
             int indx = 0;
-            string nid_, date, senderName, senderEMail, subject, reciptName, recipEMail, attached;
+            string nid_, date, senderName, senderEMail, subject, recipName, recipEMail, attached;
             DateTime? dateData = null;
             foreach (XElement msg in msgList)
             {
@@ -644,11 +644,11 @@ namespace PSTViewer
                     senderName = GetElement(msg, "SENDER", "NAME");
                     senderEMail = GetElement(msg, "SENDER", "EMAIL");
                     subject = GetElement(msg, "SUBJECT");
-                    reciptName = GetElement(msg, "RECIPIENT", "NAME");
+                    recipName = GetElement(msg, "RECIPIENT", "NAME");
                     recipEMail = GetElement(msg, "RECIPIENT", "EMAIL");
                     if (recipEMail != "")
                     {
-                        reciptName += "(" + recipEMail + ")";
+                        recipName += "(" + recipEMail + ")";
                     }
                     // Messages without an attachment element count as having "0" attachments.
                     try
@@ -672,7 +672,7 @@ namespace PSTViewer
                         dateData = null;
                     }
 
-                    mailArray[indx++] = new MailMsg(nid_, senderName, senderEMail, subject, reciptName, attached, dateData);
+                    mailArray[indx++] = new MailMsg(nid_, senderName, senderEMail, subject, recipName, attached, dateData);
                     if (!progressView.NextMessage() )
                     {
                         break;

@@ -347,8 +347,7 @@ namespace PSTViewer
 
 		private string MsgListGroupValueFromItem(object o)
 		{
-			DateTime val = ((MailMsg)o).Date;
-			DateTime thisDate = val;
+			DateTime thisDate = ((MailMsg)o).Date;
 			DateTime thisToday = DateTime.Now.Date;
 			DateTime thisWeek = thisToday.AddDays(-(int)thisToday.DayOfWeek);
 			DateTime thisMonth = thisToday.AddDays(1 - thisToday.Day);
@@ -384,8 +383,6 @@ namespace PSTViewer
 				else
 				{
 					message = "\tSelection group item:";
-					int colIndex = msgListControl.Columns.GroupedItems.IndexOf(
-						item.ColumnGroup);
 
 					for (i = 0; i < msgListControl.Columns.GroupedItems.Count; i++)
 					{
@@ -475,7 +472,7 @@ namespace PSTViewer
 			{
 				return ((ContactMsg)o).familyName.Substring(0, 1);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				return "";
 			}
@@ -495,8 +492,6 @@ namespace PSTViewer
 				else
 				{
 					message = "\tSelection group item:";
-					int colIndex = contactListControl.Columns.GroupedItems.IndexOf(
-						item.ColumnGroup);
 
 					for (i = 0; i < contactListControl.Columns.GroupedItems.Count; i++)
 					{

@@ -171,7 +171,7 @@ namespace PSTViewer
             GetEntryIDs();
 
             //build file tree view
-            rootFolder = new TreeNode((string)doc.Root.Attribute("name").Value);
+            rootFolder = new TreeNode(doc.Root.Attribute("name").Value);
             AddNode(ref rootFolder, doc.Root);
             mailTreeView.SetMailBox(rootFolder);
 
@@ -213,7 +213,7 @@ namespace PSTViewer
                 return "";
             }
             IntPtr pContents = new IntPtr();
-            uint result = get_body(hPST, ref pContents, nid);
+            get_body(hPST, ref pContents, nid);
 
             string str = Marshal.PtrToStringAuto(pContents);
             return str;
@@ -412,8 +412,7 @@ namespace PSTViewer
 
                 string s = Marshal.PtrToStringAuto(pResult);
 
-                XDocument res;
-                res = XDocument.Parse(s);
+                XDocument res = XDocument.Parse(s);
 
                 // Progress is completed only when this call started it, so nested or already
                 // running progress is not closed early.
@@ -496,15 +495,13 @@ namespace PSTViewer
                     }
                     else if (duration != "")
                     {
-                        end_date = date;
                         // A duration in minutes is added to the start; "90" gives an end 1 h 30
                         // min after it.
-                        end_date = end_date.AddMinutes(UInt32.Parse(duration));
+                        end_date = date.AddMinutes(UInt32.Parse(duration));
                     }
                     else if (dur_min != "")
                     {
-                        end_date = date;
-                        end_date = end_date.AddMinutes(UInt32.Parse(dur_min));
+                        end_date = date.AddMinutes(UInt32.Parse(dur_min));
                     }
                     else
                     {
@@ -616,7 +613,7 @@ namespace PSTViewer
                 }
                 // Each contact folder adds one row to the contact list, even when it holds no
                 // contacts.
-                contactListView.Items.Add(new FolderListItem((string)xres.Root.Attribute("name").Value, cms));
+                contactListView.Items.Add(new FolderListItem(xres.Root.Attribute("name").Value, cms));
             }
             return cms;
         }
@@ -724,7 +721,7 @@ namespace PSTViewer
                     case "IPF.Task":
                         {
                             cM = AddMailMsg(folder.Attribute("id").Value, folder.Attribute("mail"));
-                            taskListView.Items.Add(new FolderListItem((string)folder.Attribute("name").Value, cM));
+                            taskListView.Items.Add(new FolderListItem(folder.Attribute("name").Value, cM));
                             break;
                         }
 
